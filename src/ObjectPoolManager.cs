@@ -3,6 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
 
+public interface IPoolable
+{
+    void Init();
+    void Release();
+}
+
 /// <summary>
 /// Keyed pools of inactive objects, where the key is the prefab name and each instance is renamed
 /// to that key on creation.

@@ -1,6 +1,11 @@
 using UnityEngine;
 using UnityEngine.InputSystem;
 
+public interface IInteractEntity
+{
+    void Interact(GameObject interactor);
+}
+
 /// <summary>
 /// Remembers the last interactable trigger entered so a button press can forward Interact to it.
 /// </summary>
