@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
     public const int MAP_COUNT = 5;
 
     public int health = 100;
-    public int stamina;
+    public int stamina = MAX_STAMINA;
     public int supplies = 10;
     public int day = 1;
     /// <summary>
@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
 
     public void PlayerOnMask(int index)
     {
-
+        PlayerMaskIndex = index;
     }
 
     //퀴즈 10%의 확률안에서 열림
