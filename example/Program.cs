@@ -47,14 +47,7 @@ while ((line = Console.ReadLine()) != null)
         case "drag":
             var icon = Scenes.Masks != null && n >= 0 && n < Scenes.Masks.Length ? Scenes.Masks[n] : null;
             target = icon?.GetComponent<Image>();
-            click = () =>
-            {
-                pointer.pointerDrag = icon.gameObject;
-                icon.OnBeginDrag(pointer);
-                icon.OnDrag(pointer);
-                Scenes.MaskSlot.OnDrop(pointer);
-                icon.OnEndDrag(pointer);
-            };
+            click = () => Scenes.DropOnMaskSlot(icon, pointer);
             break;
         case "mouse" when words.Length == 3:
             Mouse.current.position.value = new Vector2(float.Parse(words[1]), float.Parse(words[2]));

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -39,6 +40,18 @@ public static class Scenes
         {
             SceneManager.RunFrame();
         }
+    }
+
+    /// <summary>
+    /// What the EventSystem sends when a mask icon is dragged onto the mask slot.
+    /// </summary>
+    public static void DropOnMaskSlot(MaskDrag icon, PointerEventData pointer)
+    {
+        pointer.pointerDrag = icon.gameObject;
+        icon.OnBeginDrag(pointer);
+        icon.OnDrag(pointer);
+        MaskSlot.OnDrop(pointer);
+        icon.OnEndDrag(pointer);
     }
 
     static void BuildTitleScene()
@@ -128,9 +141,9 @@ public static class Scenes
         Quiz.options = new GameObject[4];
         for (int k = 0; k < Quiz.options.Length; k++)
         {
-            Quiz.options[k] = UI("Answer" + k, quizPanel);
+            Quiz.options[k] = UI("Option" + k, quizPanel);
             Quiz.options[k].AddComponent<AnswerScript>().quizManager = Quiz;
-            Text("Label", Quiz.options[k], "");
+            Text("Answer" + k, Quiz.options[k], "");
         }
         Quiz.QnA = new List<QuestionsAndAnswers>();
         for (int i = 0; i < 10; i++)
