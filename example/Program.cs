@@ -22,7 +22,7 @@ while ((line = Console.ReadLine()) != null)
     }
     int n = words.Length > 1 && int.TryParse(words[1], out int number) ? number : -1;
     var pointer = new PointerEventData { position = Mouse.current.position.ReadValue() };
-    UIFarmingMap tile = Scenes.Tiles != null && n >= 0 && n < Scenes.Tiles.Length ? Scenes.Tiles[n] : null;
+    UIFarmingMap tile = At(Scenes.Tiles, n);
     Component target = null;
     Action click = null;
     switch (words[0])
@@ -40,12 +40,12 @@ while ((line = Console.ReadLine()) != null)
         case "far": target = Scenes.Player; click = () => Scenes.Player.SendMessage("OnTriggerExit", Scenes.Entity); break;
         case "press": target = Scenes.Player; click = () => Scenes.Player.SendMessage("OnButton"); break;
         case "answer":
-            var option = Scenes.Quiz != null && n >= 0 && n < Scenes.Quiz.options.Length ? Scenes.Quiz.options[n].GetComponent<AnswerScript>() : null;
+            var option = At(Scenes.Quiz?.options, n)?.GetComponent<AnswerScript>();
             target = option;
             click = () => option.Answer();
             break;
         case "drag":
-            var icon = Scenes.Masks != null && n >= 0 && n < Scenes.Masks.Length ? Scenes.Masks[n] : null;
+            var icon = At(Scenes.Masks, n);
             target = icon?.GetComponent<Image>();
             click = () => Scenes.DropOnMaskSlot(icon, pointer);
             break;
@@ -66,6 +66,11 @@ while ((line = Console.ReadLine()) != null)
     click();
     Show();
 }
+
+/// <summary>
+/// Item n of what the loaded scene holds, or null when there is none.
+/// </summary>
+static T At<T>(T[] items, int n) where T : class => items != null && n >= 0 && n < items.Length ? items[n] : null;
 
 static void Show()
 {
