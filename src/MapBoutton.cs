@@ -56,10 +56,11 @@ public class MapBoutton : MonoBehaviour, IPointerClickHandler
 
     public void Update()
     {
-        // Follows isMap changes made elsewhere, e.g. ExploreEnd closing the map.
+        // Panel and button sprite follow isMap changes made elsewhere, e.g. ExploreEnd closing the map.
         if (explorationPanel.activeSelf != GameManager.instance.isMap)
         {
             explorationPanel.SetActive(GameManager.instance.isMap);
+            currentSprite.sprite = GameManager.instance.isMap ? openSprite : closeSprite;
         }
         
     }

@@ -43,7 +43,7 @@ public class QuizManager : MonoBehaviour
         Number = 0;
         currentQuestion = 0;
         score = 0;
-        totalquestions = QnA.Count;
+        totalquestions = 10;
         GoPanel.SetActive(false);
         generateQuestion();
     }
