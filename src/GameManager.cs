@@ -67,12 +67,12 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i < MASK_COUNT; i++)
         {
             // Needs item to have at least MASK_COUNT children, each with a child holding MaskDrag.
-            itemMask[i] = (item.transform.GetChild(i).GetChild(0)).gameObject;
+            itemMask[i] = item.transform.GetChild(i).GetChild(0).gameObject;
         }
 
         // Five base success percentages, one per map, shuffled between maps each day.
         successRate = new float[] { 5, 10, 20, 40, 80 };
-        dangerRate = new float[5];
+        dangerRate = new float[MAP_COUNT];
 
         ShuffleSuccessRate();
         RandomizeDangerRate();
@@ -84,7 +84,7 @@ public class GameManager : MonoBehaviour
     public void ExploreSelect(int mapIndex)
     {
         TryExploreSuccess(mapIndex);
-        TryDarkEvent(mapIndex);
+        TryDangerEvent(mapIndex);
         TryGetMask();
         OpenRandomQz(); //랜덤 퀴즈 오픈
         stamina--;
@@ -109,8 +109,8 @@ public class GameManager : MonoBehaviour
     public void OpenRandomQz()
     {
         // Roughly a 10% chance per exploration.
-        float quizCahnge = 10f;
-        if(Random.Range(0f, 100f) <= quizCahnge)
+        float quizChance = 10f;
+        if(Random.Range(0f, 100f) <= quizChance)
         {
             QuizBG.SetActive(true);
             QuizPanel.SetActive(true);
@@ -130,12 +130,12 @@ public class GameManager : MonoBehaviour
     }
 
     //위기이벤트 확률
-    private void TryDarkEvent(int mapIndex)
+    private void TryDangerEvent(int mapIndex)
     {
         // Danger odds are rerolled to 30–60% each day.
         if(Random.Range(0f, 100f) < dangerRate[mapIndex])
         {
-            DarkEvent();
+            DangerEvent();
         }
     }
 
@@ -164,24 +164,24 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        int[] notEalbleIndex = new int[totalCount];
+        int[] unownedIndex = new int[totalCount];
         int index = 0;
 
         for (int i = 0; i < isMask.Length; i++)
         {
             if (!isMask[i])
             {
-                notEalbleIndex[index] = i;
+                unownedIndex[index] = i;
                 index++;
             }
         }
 
-        int randomIndex = notEalbleIndex[Random.Range(0, notEalbleIndex.Length)];
+        int randomIndex = unownedIndex[Random.Range(0, unownedIndex.Length)];
         isMask[randomIndex] = true;
     }
 
     //위기이벤트 당첨시 진행
-    private void DarkEvent()
+    private void DangerEvent()
     {
         // Three equally likely penalties: lose a third of supplies (integer division, so 10 drops
         // to 7), lose 10–39 health, or lose a random mask.
@@ -217,19 +217,19 @@ public class GameManager : MonoBehaviour
             return;
         }
 
-        int[] notEalbleIndex = new int[totalCount];
+        int[] ownedIndex = new int[totalCount];
         int index = 0;
 
         for (int i = 0; i < isMask.Length; i++)
         {
             if (isMask[i])
             {
-                notEalbleIndex[index] = i;
+                ownedIndex[index] = i;
                 index++;
             }
         }
 
-        int randomIndex = notEalbleIndex[Random.Range(0, notEalbleIndex.Length)];
+        int randomIndex = ownedIndex[Random.Range(0, ownedIndex.Length)];
         isMask[randomIndex] = false;
     }
 
@@ -285,16 +285,13 @@ public class GameManager : MonoBehaviour
     //마스크에 따른 성공률 증가
     private float GetAugmentRate(int mapIndex)
     {
-        float rate = 0;
-
         if (!isMask[mapIndex*2+1])
         {
-            return rate;
+            return 0;
         }
         else
         {
-            rate = 10f;
-            return rate;
+            return 10f;
         }
     }
     //미니게임 점수계산
@@ -329,7 +326,7 @@ public class GameManager : MonoBehaviour
 
         day ++;
         supplies -= 5;
-        stamina = 3;
+        stamina = MAX_STAMINA;
 
         ShuffleSuccessRate();
         RandomizeDangerRate();
