@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour
         isMap = false;
         // Tells listeners such as the drop slot and map tooltips to reset before the new day
         // starts.
-        observer.OnChage();
+        observer.OnChange();
 
         //Day 증가 후 초기화
         DayEnd();

@@ -25,11 +25,11 @@ public class Observer : MonoBehaviour
         }
     }
 
-    public void OnChage()
+    public void OnChange()
     {
-        foreach(IListener listenenr in listeners)
+        foreach(IListener listener in listeners)
         {
-            listenenr.OnChange();
+            listener.OnChange();
         }
     }
 
