@@ -12,15 +12,15 @@ public class StatusUI : MonoBehaviour
     [SerializeField] private TMP_Text suppliesText;
 
 
-    private int healt = 0;
-    private int stemina = 0;
+    private int health = 0;
+    private int stamina = 0;
     private int day = 0;
     private int supplies = 0;
 
-    private int disposHealth;
-    private int disposStemina;
-    private int disposDay;
-    private int disposSupplies;
+    private int currentHealth;
+    private int currentStamina;
+    private int currentDay;
+    private int currentSupplies;
 
 
     public void Update()
@@ -30,15 +30,15 @@ public class StatusUI : MonoBehaviour
 
     public void UpdateStatus()
     {
-        if (isChangValue())
+        if (isValueChanged())
         {
-            healt = disposHealth;
-            stemina = disposStemina;
-            day = disposDay;
-            supplies = disposSupplies;
+            health = currentHealth;
+            stamina = currentStamina;
+            day = currentDay;
+            supplies = currentSupplies;
 
-            healthLevelText.text = healt.ToString() + " %";
-            steminaText.text = stemina.ToString();
+            healthLevelText.text = health.ToString() + " %";
+            steminaText.text = stamina.ToString();
             dayText.text = day.ToString() + " Day";
             suppliesText.text = supplies.ToString();
         }
@@ -48,14 +48,14 @@ public class StatusUI : MonoBehaviour
     /// Caches the current values for UpdateStatus and reports whether any differ from the shown
     /// ones.
     /// </summary>
-    private bool isChangValue()
+    private bool isValueChanged()
     {
-        disposHealth = GameManager.instance.health;
-        disposStemina = GameManager.instance.stamina;
-        disposDay = GameManager.instance.day;
-        disposSupplies = GameManager.instance.supplies;
+        currentHealth = GameManager.instance.health;
+        currentStamina = GameManager.instance.stamina;
+        currentDay = GameManager.instance.day;
+        currentSupplies = GameManager.instance.supplies;
 
-        return (healt != disposHealth || stemina != disposStemina
-            || day != disposDay || supplies != disposSupplies);
+        return (health != currentHealth || stamina != currentStamina
+            || day != currentDay || supplies != currentSupplies);
     }
 }
