@@ -13,7 +13,7 @@ public class UIFarmingMap : MonoBehaviour, IPointerExitHandler, IPointerEnterHan
 
     public GameObject informationBoardPrefab;
 
-    private GameObject outformationBoardPrefab;
+    private GameObject informationBoard;
 
     public int PlayerMaskIndex;
 
@@ -24,11 +24,11 @@ public class UIFarmingMap : MonoBehaviour, IPointerExitHandler, IPointerEnterHan
 
     public void Update()
     {
-        if(outformationBoardPrefab != null && Mouse.current != null)
+        if(informationBoard != null && Mouse.current != null)
         {
             Vector2 mousePos = Mouse.current.position.ReadValue();
             // Offset so the board does not sit right under the cursor.
-            outformationBoardPrefab.transform.position = mousePos + new Vector2(10, 5);
+            informationBoard.transform.position = mousePos + new Vector2(10, 5);
         }
     }
 
@@ -36,20 +36,20 @@ public class UIFarmingMap : MonoBehaviour, IPointerExitHandler, IPointerEnterHan
     {
         // Each hover takes a board from the pool; it is parented to this tile, so it disappears
         // with the tile.
-        outformationBoardPrefab = ObjectPoolManager.Instance.instantiatePool(informationBoardPrefab);
-        outformationBoardPrefab.transform.SetParent(this.gameObject.transform);
-        outformationBoardPrefab.transform.position = eventData.position;
+        informationBoard = ObjectPoolManager.Instance.instantiatePool(informationBoardPrefab);
+        informationBoard.transform.SetParent(this.gameObject.transform);
+        informationBoard.transform.position = eventData.position;
         //정보생성
-        var infomation = outformationBoardPrefab.GetComponent<InformationBoard>();
-        if (infomation != null)
+        var information = informationBoard.GetComponent<InformationBoard>();
+        if (information != null)
         {
-            infomation.SetData(farmingMapData.GetUIData());
+            information.SetData(farmingMapData.GetUIData());
         }
     }
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        if (outformationBoardPrefab == null)
+        if (informationBoard == null)
         {
             return;
         }
@@ -62,12 +62,12 @@ public class UIFarmingMap : MonoBehaviour, IPointerExitHandler, IPointerEnterHan
     /// </summary>
     public void ResetInfo()
     {
-        if (outformationBoardPrefab == null)
+        if (informationBoard == null)
         {
             return;
         }
-        outformationBoardPrefab.GetComponent<InformationBoard>().SelfRelease();
-        outformationBoardPrefab = null;
+        informationBoard.GetComponent<InformationBoard>().SelfRelease();
+        informationBoard = null;
     }
 
     public void SetMapData()
@@ -75,11 +75,11 @@ public class UIFarmingMap : MonoBehaviour, IPointerExitHandler, IPointerEnterHan
         farmingMapData.dangerPercent = GameManager.instance.GetDangerRate(farmingMapData.MapIndex);
         farmingMapData.suppliePercent = GameManager.instance.GetSuccessRate(farmingMapData.MapIndex);
 
-        int PlusSupply = GameManager.instance.GetSupplyReward(farmingMapData.MapIndex);
-        int SuppleMask = GameManager.instance.GetAugmentSupply(farmingMapData.MapIndex);
+        int supplyReward = GameManager.instance.GetSupplyReward(farmingMapData.MapIndex);
+        int augmentSupply = GameManager.instance.GetAugmentSupply(farmingMapData.MapIndex);
 
         // Shown reward is base plus mask supply bonus; the quiz bonus is not included.
-        farmingMapData.supplierCount = PlusSupply + SuppleMask;
+        farmingMapData.supplierCount = supplyReward + augmentSupply;
     }
 
 
