@@ -14,14 +14,14 @@ public class InformationBoard : MonoBehaviour
     [SerializeField] public TMP_Text description;
     [SerializeField] public Image supplierImgae;
 
-    public void SetData(BoardData setData)
+    public void SetData(BoardData data)
     {
-        title.text = setData.title.ToString();
-        dangerPercent.text = setData.dangerPercent + "%";
-        suppliePercent.text = setData.suppliePercent + "%";
-        supplierCount.text = setData.supplierCount;
-        supplierImgae.sprite = setData.supplierImgae;
-        description.text = setData.Description;
+        title.text = data.title;
+        dangerPercent.text = data.dangerPercent + "%";
+        suppliePercent.text = data.suppliePercent + "%";
+        supplierCount.text = data.supplierCount;
+        supplierImgae.sprite = data.supplierImgae;
+        description.text = data.Description;
 
     }
 
